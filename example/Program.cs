@@ -32,7 +32,8 @@ public static class Program
 		});
 		step(scene, "turbo", 3f, EventManager.OnEnableTurbo);
 		step(scene, "turbo ends", 1.5f, EventManager.OnDisableTurbo);
-		step(scene, "front hit", 0.6f, () => EventManager.OnPlayerHit(true));
+		step(scene, "front hit", 0.3f, () => EventManager.OnPlayerHit(true));
+		step(scene, "hit clip over", 0.3f, () => { });
 		step(scene, "combo", 0.1f, EventManager.OnAddCombo);
 		step(scene, "combo", 0.1f, EventManager.OnAddCombo);
 		step(scene, "jump", 0.3f, EventManager.OnJumpStart);

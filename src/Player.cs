@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// The player's runner: at the normal speed, or the max speed with turbo. The game's input steers it.
+// The player's runner: at the normal speed, or the max speed with turbo.
 public class Player : Character
 {
 	private void OnEnable()
