@@ -73,7 +73,7 @@ public class Gameplay : MonoBehaviour
 
 	private void pauseHandler(object sender, PauseEventArgs e)
 	{
-		if (!e.SmoothPause)
+		if (!e.SmoothPause && !GameplayData.Pause)
 		{
 			stateBeforePause = GameplayData.GameplayState;
 			GameplayData.GameplayState = State.Pause;

@@ -28,13 +28,14 @@ public class BallAndFlashTests : SceneTest
 	}
 
 	[Fact]
-	public void BallHoldsInAHardAndASmoothPauseAndGoesOnAfterResume()
+	public void BallHoldsInARepeatedHardAndSmoothPauseAndGoesOnAfterResume()
 	{
 		EventManager.OnStartRace();
 		foreach (bool smooth in new[] { false, true })
 		{
 			Engine.Run(0.1f);
 			float z = ballZ();
+			EventManager.OnPause(smooth);
 			EventManager.OnPause(smooth);
 			Engine.Run(0.2f);
 			Assert.Equal(z, ballZ());
