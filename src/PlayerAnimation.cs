@@ -206,7 +206,7 @@ public class PlayerLegacyAnimation : PlayerAnimation
 	{
 		if (anim != null)
 		{
-
+			resetSlowMotion();
 			if (!anim.IsPlaying("Run"))
 			{
 				currentAnim = "Run";
@@ -411,7 +411,7 @@ public class PlayerLegacyAnimation : PlayerAnimation
 
 	protected override void pause()
 	{
-		if (anim != null)
+		if (anim != null && anim[currentAnim].speed != 0)
 		{
 			resumeSpeed = anim[currentAnim].speed;
 			anim[currentAnim].speed = 0;
@@ -620,7 +620,7 @@ public class PlayerMecanimAnimation : PlayerAnimation
 
 	protected override void pause()
 	{
-		if (anim != null)
+		if (anim != null && anim.speed != 0)
 		{
 			resumeSpeed = anim.speed;
 			anim.speed = 0;

@@ -31,7 +31,7 @@ public class AnimationTests : SceneTest
 		expect(EventManager.OnDisableTurbo, "Run", "run");
 		expect(EventManager.OnJumpStart, "Jump", "jump");
 		expect(EventManager.OnJumpEnd, "SlipSteam", "slipSteam");
-		expect(() => EventManager.OnPause(false), "SlipSteam", "slipSteam");
+		expect(() => { EventManager.OnPause(false); EventManager.OnPause(false); }, "SlipSteam", "slipSteam");
 		Assert.True(clipSpeed() == 0 && scene.animator.speed == 0);
 		EventManager.OnResume();
 		Assert.True(clipSpeed() == 1 && scene.animator.speed == 1);
@@ -39,7 +39,7 @@ public class AnimationTests : SceneTest
 	}
 
 	[Fact]
-	public void TimeOutSlowsDownFromThreeToHalfAndAbortRunsAgain()
+	public void TimeOutSlowsDownFromThreeToHalfAndAbortRunsAgainEvenMidway()
 	{
 		EventManager.OnStartRace();
 		expect(EventManager.OnRaceTimeOut, "TimeOut", "timeOut");
@@ -50,6 +50,11 @@ public class AnimationTests : SceneTest
 		Engine.Run(2f);
 		Assert.True(clipSpeed() <= 0.5f && clipSpeed() > 0.45f && scene.animator.speed == clipSpeed());
 		expect(EventManager.OnAbortRaceTimeOut, "Run", "run");
+		Assert.True(clipSpeed() == 1f && scene.animator.speed == 1f);
+		EventManager.OnRaceTimeOut();
+		Engine.Run(0.5f);
+		expect(EventManager.OnAbortRaceTimeOut, "Run", "run");
+		Engine.Run(0.5f);
 		Assert.True(clipSpeed() == 1f && scene.animator.speed == 1f);
 	}
 
