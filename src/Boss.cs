@@ -226,9 +226,9 @@ public class Boss : Character
 
 	private void spawnReductiveHandler(object sender, SpawnReductiveEventArgs e)
 	{
-		float minDist = GameplayData.events.boss.BossChangeReductorOddsMin;
-		float maxDist = GameplayData.events.boss.BossChangeReductorOddsMax;
-		float prob = minDist + ((maxDist - minDist) * (1f - (GameplayData.BossDistanceToPlayer / GameplayData.BossLoseDistance)));
+		float minOdds = GameplayData.events.boss.BossChangeReductorOddsMin;
+		float maxOdds = GameplayData.events.boss.BossChangeReductorOddsMax;
+		float prob = minOdds + ((maxOdds - minOdds) * (1f - (GameplayData.BossDistanceToPlayer / GameplayData.BossLoseDistance)));
 		bool success = UnityEngine.Random.Range(0, 100) < prob;
 		StartCoroutine(changeLane(success, e.PoolObj, e.Lane));
 
