@@ -80,7 +80,7 @@ public class Boss : Character
 		}
 
 		rb.isKinematic = false;
-		modelRoot.rotation = Quaternion.Euler(0f, 0f, 0f);
+		modelRoot.rotation = Quaternion.identity;
 		rb.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionY;
 
 		approachingDistToPlayer = CoreConfig.Instance.boss.BossDistToPlayer;
