@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 [ExecuteInEditMode]
 public class SoundManager : MonoBehaviour
@@ -44,7 +45,7 @@ public class SoundManager : MonoBehaviour
     private float loading;
 	private float pitchInTurbo = 1.2f;
 
-    private System.Collections.Generic.List<Coroutine> scoreCoroutines = new System.Collections.Generic.List<Coroutine>();
+    private List<Coroutine> scoreCoroutines = new List<Coroutine>();
 
     void OnEnable()
     {
